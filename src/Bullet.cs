@@ -1,0 +1,58 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// A hazard that self-destructs 7 seconds after Main starts it. Hitting the player adds one depth
+/// and moves to the next room.
+/// </summary>
+[Serializable]
+public class Bullet : MonoBehaviour
+{
+	public AudioClip soundColision;
+
+	public AudioClip soundInfraction;
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		if (other.tag == "Player")
+		{
+			audio.PlayOneShot(soundColision);
+			other.audio.PlayOneShot(soundInfraction);
+			StartCoroutine(CollideTheAvatar());
+		}
+	}
+
+	public virtual IEnumerator Destruction()
+	{
+		yield return new WaitForSeconds(7);
+		UnityEngine.Object.Destroy(gameObject);
+	}
+
+	public virtual IEnumerator CollideTheAvatar()
+	{
+		yield return new WaitForSeconds(0.5f);
+		UnityEngine.Object.Destroy(gameObject);
+		Component component = GameObject.FindWithTag("Player").GetComponent("Avatar");
+		// Raises Avatar.depth by one through a late-bound property call.
+		RuntimeServices.SetProperty(component, "depth", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(component, "depth"), 1));
+		Debug.Log("changing world");
+		component.gameObject.SetActiveRecursively(false);
+		component.gameObject.active = true;
+		int num = Application.loadedLevel + 1;
+		if (num == Application.levelCount)
+		{
+			num = 1;
+		}
+		Debug.Log("nextLevel");
+		Debug.Log(num);
+		Application.LoadLevel(num);
+	}
+
+	public virtual void Main()
+	{
+		StartCoroutine(Destruction());
+	}
+}

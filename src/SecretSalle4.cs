@@ -1,0 +1,24 @@
+using System;
+
+/// <summary>
+/// Removed one second after start once depth reaches 2 or more.
+/// </summary>
+[Serializable]
+public class SecretSalle4 : UnityEngine.MonoBehaviour
+{
+	public virtual void Start()
+	{
+		UnityEngine.Debug.Log( "depth trappe" );
+		UnityEngine.Debug.Log( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth );
+		if ( (((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth >= 2) )
+			StartCoroutine( Destruction() );
+		UnityEngine.Debug.Log( "depth" );
+		UnityEngine.Debug.Log( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth );
+	}
+
+	public virtual System.Collections.IEnumerator Destruction()
+	{
+		yield return new UnityEngine.WaitForSeconds( 1 );
+		UnityEngine.Object.Destroy( gameObject );
+	}
+}
