@@ -67,14 +67,13 @@ public class Avatar : MonoBehaviour
 		door = GameObject.FindWithTag("Door");
 		Debug.Log(depth);
 		// Adds layer 8 (256) to the culling mask past depth 3 and layer 9 (512) past depth 7.
-		// Since the mask is added to rather than OR-ed, the layer must not already be in it.
 		if (depth > 3)
 		{
-			Camera.mainCamera.cullingMask = Camera.mainCamera.cullingMask + 256;
+			Camera.mainCamera.cullingMask = Camera.mainCamera.cullingMask | 256;
 		}
 		if (depth > 7)
 		{
-			Camera.mainCamera.cullingMask = Camera.mainCamera.cullingMask + 512;
+			Camera.mainCamera.cullingMask = Camera.mainCamera.cullingMask | 512;
 		}
 		// Past depth 10 the run ends in death. The flag is saved and the menu is loaded.
 		if (depth > 10)

@@ -40,10 +40,9 @@ public class OrdreSequence : UnityEngine.MonoBehaviour
 			StartCoroutine( DestroyADoor( dordor ) );
 		}
 		
-		// Adding 1024 turns on culling layer 10; a second pass would add it again rather than set
-		// the bit.
+		// Setting 1024 turns on culling layer 10.
 		if ( Sequence.nextSquare == 6 )
-			UnityEngine.Camera.mainCamera.cullingMask += 1024;
+			UnityEngine.Camera.mainCamera.cullingMask |= 1024;
 	}
 
 	/// <summary>
