@@ -160,9 +160,9 @@ public class Avatar : MonoBehaviour
 		if (!audio.isPlaying)
 		{
 			audio.PlayOneShot(soundStep[step_index]);
-			yield return new WaitForSeconds(0.5f);
-			nextStepAllow = true;
 		}
+		yield return new WaitForSeconds(0.5f);
+		nextStepAllow = true;
 	}
 
 	public virtual IEnumerator DestroyAKey(GameObject obj)

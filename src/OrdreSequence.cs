@@ -30,9 +30,8 @@ public class OrdreSequence : UnityEngine.MonoBehaviour
 				StartCoroutine( BadChoice() );
 			}
 			
-		// Five correct tiles (ids 0 to 4) open the door; this check runs on every trigger entry,
-		// not only after a correct step.
-		if ( Sequence.nextSquare == 5 )
+		// Five correct tiles (ids 0 to 4) open the door, once: on the player's step onto tile 4.
+		if ( Sequence.nextSquare == 5 && other.tag == "Player" && id == 4 )
 		{
 			UnityEngine.GameObject dordor = UnityEngine.GameObject.FindWithTag( "Door" );
 			audio.PlayOneShot( soundDoor );

@@ -20,13 +20,12 @@ public class Timer : UnityEngine.MonoBehaviour
 		guiText.text = string.Empty + UnityEngine.Mathf.Floor(timeRemaining / 60) + " min " + (timeRemaining % 60) + " sec";
 		UnityEngine.Debug.Log(guiText.text);
 		
-		// The sound plays every frame once time is up; only the level change is guarded by
-		// timeEnded.
+		// Once time is up, timeEnded lets the sound and the level change happen once.
 		if ( timeLimit - UnityEngine.Time.timeSinceLevelLoad <= 0 )
 		{
-			audio.PlayOneShot( soundInfraction );
 			if (!timeEnded)
 			{
+				audio.PlayOneShot( soundInfraction );
 				timeEnded = true;
 				StartCoroutine(TimeOut());
 			}

@@ -494,13 +494,21 @@ namespace UnityEngine
 	public class AudioSource : Component
 	{
 		public AudioClip clip;
-		public bool isPlaying { get; private set; }
+		bool playing;
+		float playingUntil;
 
-		public void PlayOneShot(AudioClip sound) => Console.WriteLine("[sound] " + sound?.name);
+		/// <summary>The clip that Play() starts keeps playing; each one-shot sound lasts half a second.</summary>
+		public bool isPlaying => playing || Time.time < playingUntil;
+
+		public void PlayOneShot(AudioClip sound)
+		{
+			Console.WriteLine("[sound] " + sound?.name);
+			playingUntil = Time.time + 0.5f;
+		}
 
 		public void Play()
 		{
-			isPlaying = true;
+			playing = true;
 			PlayOneShot(clip);
 		}
 	}

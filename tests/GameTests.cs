@@ -160,9 +160,10 @@ public class GameTests
 	public void StepsAndJumpPlayAndEscapeEndsTheRun()
 	{
 		Enter();
-		Run("move", "key space");
-		Assert.Equal(1, Count("[sound] step1"));
+		// The step taken while the jump sounds is silent; the steps after it still play.
+		Run("key space", "move", "wait 1", "move");
 		Assert.Equal(1, Count("[sound] jump"));
+		Assert.Equal(1, Count("[sound] step2"));
 		Run("key escape");
 		Assert.True(Achievements.esc);
 		Assert.Equal(1, PlayerPrefs.GetInt("esc"));
