@@ -218,7 +218,7 @@ public static class Host
 		var dopple = Solid("DoppleDanger", -8, 0).AddComponent<DoppleDanger>();
 		dopple.soundColision = Sound("hit");
 		dopple.soundInfraction = Sound("infraction");
-		Solid("Hazard", -8, 4).AddComponent<t>().soundColision = Sound("hit");
+		Solid("Hazard", -8, 4).AddComponent<Teleport>().soundColision = Sound("hit");
 
 		At("Sequence", -6, 8).AddComponent<Sequence>();
 		for (int id = 0; id < 6; id++)

@@ -61,7 +61,6 @@ namespace UnityEngine
 
 		internal bool live => active && !destroyed && (transform.parent == null || transform.parent.gameObject.live);
 
-		public GameObject gameObject => this;
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Renderer renderer => GetComponent<Renderer>();
 		public Collider collider => GetComponent<Collider>();

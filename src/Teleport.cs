@@ -10,7 +10,7 @@ using UnityScript.Lang;
 /// changing depth.
 /// </summary>
 [Serializable]
-public class t : MonoBehaviour
+public class Teleport : MonoBehaviour
 {
 	private int depth;
 
@@ -20,7 +20,7 @@ public class t : MonoBehaviour
 
 	public AudioClip soundColision;
 
-	public t()
+	public Teleport()
 	{
 		positionToTeleport = new Vector3(-1000f, 1000f, 1000f);
 	}
@@ -51,8 +51,8 @@ public class t : MonoBehaviour
 		{
 			nextLevel = 1;
 		}
-		obj.gameObject.SetActiveRecursively(false);
-		obj.gameObject.active = true;
+		obj.SetActiveRecursively(false);
+		obj.active = true;
 		Debug.Log("nextLevel");
 		Debug.Log(nextLevel);
 		Application.LoadLevel(nextLevel);
