@@ -48,10 +48,10 @@ public class Achievements : MonoBehaviour
 		UnityEngine.Object.DontDestroyOnLoad(gameObject);
 		Debug.Log("Nb Levels");
 		Debug.Log(Application.levelCount);
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Achiev");
+		GameObject[] instances = GameObject.FindGameObjectsWithTag("Achiev");
 		// A second tagged object means a persistent instance already exists, so this copy removes
 		// itself. The preference reads below still run and set the same statics.
-		if (array.Length > 1)
+		if (instances.Length > 1)
 		{
 			UnityEngine.Object.Destroy(gameObject);
 		}

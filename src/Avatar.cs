@@ -48,8 +48,8 @@ public class Avatar : MonoBehaviour
 	{
 		// Another object tagged Player already exists, so this copy is removed. The persistent one
 		// keeps its depth.
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Player");
-		if (array.Length > 1)
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+		if (players.Length > 1)
 		{
 			UnityEngine.Object.Destroy(gameObject);
 		}
@@ -119,9 +119,8 @@ public class Avatar : MonoBehaviour
 		{
 			Ray ray = Camera.mainCamera.ScreenPointToRay(new Vector3(Camera.mainCamera.pixelWidth * 0.5f, Camera.mainCamera.pixelHeight * 0.5f, 0f));
 			RaycastHit hit;
-			bool flag = Physics.Raycast(ray, out hit, 1000f);
 			// touchAKey blocks a second click on a key until the current key has been handled.
-			if (flag && hit.transform.tag == "key" && !touchAKey)
+			if (Physics.Raycast(ray, out hit, 1000f) && hit.transform.tag == "key" && !touchAKey)
 			{
 				touchAKey = true;
 				// Exact colour equality works because keys and lock both take colours from the
@@ -179,14 +178,14 @@ public class Avatar : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		UnityEngine.Object.Destroy(obj);
 		// The index wraps to 1, not 0, so the room sequence skips scene 0 when it loops.
-		int num = Application.loadedLevel + 1;
-		if (num == Application.levelCount)
+		int nextLevel = Application.loadedLevel + 1;
+		if (nextLevel == Application.levelCount)
 		{
-			num = 1;
+			nextLevel = 1;
 		}
 		Debug.Log("nextLevel");
-		Debug.Log(num);
-		Application.LoadLevel(num);
+		Debug.Log(nextLevel);
+		Application.LoadLevel(nextLevel);
 		maxDepth = Mathf.Max(depth, maxDepth);
 		// Deactivates the children but keeps the root active, so this persistent object still gets
 		// the load callback.

@@ -35,20 +35,20 @@ public class Bullet : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.5f);
 		UnityEngine.Object.Destroy(gameObject);
-		Component component = GameObject.FindWithTag("Player").GetComponent("Avatar");
+		Component avatar = GameObject.FindWithTag("Player").GetComponent("Avatar");
 		// Raises Avatar.depth by one through a late-bound property call.
-		RuntimeServices.SetProperty(component, "depth", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(component, "depth"), 1));
+		RuntimeServices.SetProperty(avatar, "depth", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(avatar, "depth"), 1));
 		Debug.Log("changing world");
-		component.gameObject.SetActiveRecursively(false);
-		component.gameObject.active = true;
-		int num = Application.loadedLevel + 1;
-		if (num == Application.levelCount)
+		avatar.gameObject.SetActiveRecursively(false);
+		avatar.gameObject.active = true;
+		int nextLevel = Application.loadedLevel + 1;
+		if (nextLevel == Application.levelCount)
 		{
-			num = 1;
+			nextLevel = 1;
 		}
 		Debug.Log("nextLevel");
-		Debug.Log(num);
-		Application.LoadLevel(num);
+		Debug.Log(nextLevel);
+		Application.LoadLevel(nextLevel);
 	}
 
 	public virtual void Main()

@@ -36,15 +36,14 @@ public class ButtonMenu : MonoBehaviour
 			guiTexture.texture = textureUnselected;
 			soundPlayed = false;
 		}
-		GameObject[] array;
-		array = GameObject.FindGameObjectsWithTag("Popup");
+		GameObject[] popups = GameObject.FindGameObjectsWithTag("Popup");
 		if (Input.GetMouseButtonDown(0))
 		{
 			if (guiTexture.HitTest(Input.mousePosition, Camera.main))
 			{
 				if (!launched)
 				{
-					if (array.Length == 0)
+					if (popups.Length == 0)
 					{
 						// launched stops repeated clicks from loading the scene again.
 						launched = true;

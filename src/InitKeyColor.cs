@@ -33,8 +33,7 @@ public class InitKeyColor : MonoBehaviour
 
 	public virtual void Start()
 	{
-		Color color = (Color)colors[colorIndex];
-		transform.renderer.material.color = color;
+		transform.renderer.material.color = (Color)colors[colorIndex];
 		if (transform.tag == "key")
 		{
 			StartCoroutine(Interval());

@@ -26,8 +26,7 @@ public class KeyGeneration : MonoBehaviour
 	{
 		// The integer Range with (1, 6) gives indices 1 to 5. Red at index 0 and blue at index 6
 		// are never picked.
-		object val = colors[UnityEngine.Random.Range(1, colors.length - 1)];
-		transform.renderer.material.color = (Color)val;
+		transform.renderer.material.color = (Color)colors[UnityEngine.Random.Range(1, colors.length - 1)];
 		Debug.Log("Generated color is : ");
 		Debug.Log(transform.renderer.material.color);
 	}

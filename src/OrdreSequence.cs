@@ -33,10 +33,10 @@ public class OrdreSequence : UnityEngine.MonoBehaviour
 		// Five correct tiles (ids 0 to 4) open the door, once: on the player's step onto tile 4.
 		if ( Sequence.nextSquare == 5 && other.tag == "Player" && id == 4 )
 		{
-			UnityEngine.GameObject dordor = UnityEngine.GameObject.FindWithTag( "Door" );
+			UnityEngine.GameObject door = UnityEngine.GameObject.FindWithTag( "Door" );
 			audio.PlayOneShot( soundDoor );
-			dordor.SetActiveRecursively( true );
-			StartCoroutine( DestroyADoor( dordor ) );
+			door.SetActiveRecursively( true );
+			StartCoroutine( DestroyADoor( door ) );
 		}
 		
 		// Setting 1024 turns on culling layer 10.

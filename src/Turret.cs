@@ -21,8 +21,7 @@ public class Turret : UnityEngine.MonoBehaviour
 	{
 		yield return new UnityEngine.WaitForSeconds( delay );
 		audio.PlayOneShot( soundShot );
-		UnityEngine.Vector3 pos = transform.position;
-		UnityEngine.GameObject bul = (UnityEngine.GameObject)UnityEngine.Object.Instantiate( bullet, pos, UnityEngine.Quaternion.identity );
+		UnityEngine.GameObject bul = (UnityEngine.GameObject)UnityEngine.Object.Instantiate( bullet, transform.position, UnityEngine.Quaternion.identity );
 		// shotDirection is a force, so its length sets the bullet speed.
 		bul.rigidbody.AddForce( shotDirection );
 		yield return new UnityEngine.WaitForSeconds( 2 );
