@@ -11,13 +11,9 @@ public class GUIScript : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		float x = camera.rect.x;
-		float y = camera.rect.y;
 		Vector3 position = guitexture.transform.position;
-		position.x = x;
-		guitexture.transform.position = position;
-		position = guitexture.transform.position;
-		position.y = y;
+		position.x = camera.rect.x;
+		position.y = camera.rect.y;
 		guitexture.transform.position = position;
 	}
 

@@ -15,11 +15,11 @@ public class InitKeyColor : MonoBehaviour
 
 	public AudioClip soundScintille;
 
-	private global::UnityScript.Lang.Array colors;
+	private UnityScript.Lang.Array colors;
 
 	public InitKeyColor()
 	{
-		colors = (System.Array)new Color[]
+		colors = new Color[]
 		{
 			new Color(1f, 0f, 0f, 1f),
 			new Color(1f, 0f, 1f, 1f),

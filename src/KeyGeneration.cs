@@ -6,11 +6,11 @@ using UnityScript.Lang;
 [Serializable]
 public class KeyGeneration : MonoBehaviour
 {
-	public global::UnityScript.Lang.Array colors;
+	public UnityScript.Lang.Array colors;
 
 	public KeyGeneration()
 	{
-		colors = (System.Array)new Color[]
+		colors = new Color[]
 		{
 			new Color(1f, 0f, 0f, 1f),
 			new Color(1f, 0f, 1f, 1f),

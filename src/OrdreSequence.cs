@@ -51,7 +51,7 @@ public class OrdreSequence : UnityEngine.MonoBehaviour
 	{
 		yield return new UnityEngine.WaitForSeconds( 0.5f );
 		UnityEngine.GameObject avatar = UnityEngine.GameObject.FindWithTag( "Player" );
-		((Avatar)avatar.GetComponent( "Avatar" )).depth = ((Avatar)avatar.GetComponent( "Avatar" )).depth + 1;
+		((Avatar)avatar.GetComponent( "Avatar" )).depth += 1;
 		UnityEngine.Debug.Log( "changing world" );
 		avatar.SetActiveRecursively( false );
 		avatar.active = true;

@@ -10,7 +10,7 @@ public class SecretSalle1 : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.Debug.Log( "depth trappe" );
 		UnityEngine.Debug.Log( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth );
-		if ( (((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth >= 5) )
+		if ( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth >= 5 )
 			StartCoroutine( Destruction() );
 		UnityEngine.Debug.Log( "depth" );
 		UnityEngine.Debug.Log( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth );

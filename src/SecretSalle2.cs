@@ -9,7 +9,7 @@ public class SecretSalle2 : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		UnityEngine.Debug.Log( "depth trappe" );
-		if ( (((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth >= 4) )
+		if ( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth >= 4 )
 			StartCoroutine( Destruction() );
 		UnityEngine.Debug.Log( "depth" );
 		UnityEngine.Debug.Log( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth );

@@ -10,7 +10,7 @@ public class SecretSalle3 : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.Debug.Log( "depth trappe" );
 		UnityEngine.Debug.Log( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth );
-		if ( (((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth >= 3) )
+		if ( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth >= 3 )
 			StartCoroutine( Destruction() );
 		UnityEngine.Debug.Log( "depth" );
 		UnityEngine.Debug.Log( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth );

@@ -10,7 +10,7 @@ public class SecretSalleIntro : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.Debug.Log( "depth trappe" );
 		UnityEngine.Debug.Log( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth );
-		if ( (((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth >= 6) )
+		if ( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth >= 6 )
 			StartCoroutine( Destruction() );
 		UnityEngine.Debug.Log( "depth" );
 		UnityEngine.Debug.Log( ((Avatar)UnityEngine.GameObject.FindWithTag( "Player" ).GetComponent( "Avatar" )).depth );

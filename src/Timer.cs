@@ -17,7 +17,7 @@ public class Timer : UnityEngine.MonoBehaviour
 	{
 		// Cast truncates toward zero, e.g. 120 - 45.7 gives 74, shown as "1 min 14 sec".
 		timeRemaining = (int)(timeLimit - UnityEngine.Time.timeSinceLevelLoad);
-		guiText.text = string.Empty + UnityEngine.Mathf.Floor(timeRemaining / 60) + " min " + (timeRemaining % 60) + " sec";
+		guiText.text = UnityEngine.Mathf.Floor(timeRemaining / 60) + " min " + (timeRemaining % 60) + " sec";
 		UnityEngine.Debug.Log(guiText.text);
 		
 		// Once time is up, timeEnded lets the sound and the level change happen once.
@@ -37,11 +37,9 @@ public class Timer : UnityEngine.MonoBehaviour
 		}
 			
 		// Keeps the text pinned to the main camera viewport corner each frame.
-		float x = UnityEngine.Camera.mainCamera.rect.x;
-		float y = UnityEngine.Camera.mainCamera.rect.y;
 		UnityEngine.Vector3 position = guiText.transform.position;
-		position.x = x;
-		position.y = y;
+		position.x = UnityEngine.Camera.mainCamera.rect.x;
+		position.y = UnityEngine.Camera.mainCamera.rect.y;
 		guiText.transform.position = position;
 	}
 	
@@ -52,7 +50,7 @@ public class Timer : UnityEngine.MonoBehaviour
 	{
 		yield return new UnityEngine.WaitForSeconds( 0.5f );
 		UnityEngine.GameObject avatar = UnityEngine.GameObject.FindWithTag( "Player" );
-		((Avatar)avatar.GetComponent( "Avatar" )).depth = ((Avatar)avatar.GetComponent( "Avatar" )).depth + 1;
+		((Avatar)avatar.GetComponent( "Avatar" )).depth += 1;
 		UnityEngine.Debug.Log( "changing world" );
 		avatar.SetActiveRecursively( false );
 		avatar.active = true;
